@@ -1,6 +1,7 @@
 using Renewaldropofflink;
 using System;
 using System.Collections;
+using System.Configuration;
 using System.ServiceModel;
 using System.Web;
 using System.Web.Script.Serialization;
@@ -20,7 +21,7 @@ namespace GetNBPremium
             string resultValue = string.Empty;
             // Both operations post to this same endpoint, so document pulls and premium quotes
             // reach the same engine path.
-            string url = "http://10.21.220.22:8064/quoteEngine/quote";
+            string url = ConfigurationManager.AppSettings["QuoteEngineUrl"];
 
             APIRequest apiRequest = new APIRequest();
             Hashtable hashtable = new Hashtable();
@@ -79,7 +80,7 @@ namespace GetNBPremium
             string req = string.Empty;
             string res = string.Empty;
             string resultValue = string.Empty;
-            string url = "http://10.21.220.22:8064/quoteEngine/quote";
+            string url = ConfigurationManager.AppSettings["QuoteEngineUrl"];
 
             APIRequest apiRequest = new APIRequest();
             Hashtable hashtable = new Hashtable();

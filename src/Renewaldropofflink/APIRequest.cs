@@ -48,6 +48,7 @@ namespace Renewaldropofflink
                 int statusCode = (int)response.StatusCode;
                 System.IO.StreamReader reader = new System.IO.StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8);
                 string responseData = reader.ReadToEnd();
+                response.Close();
                 responseXML = statusCode + "_" + responseData;
                 return true;
             }
