@@ -1,6 +1,7 @@
 // Stand-in for IIS's ASP.NET compatibility mode, which Mono's WCF lacks: an endpoint behavior that,
 // where the host gives an operation no HttpContext, builds one from the address the caller used
 // (the message's To header) for the length of the call. Where an HttpContext is there, it does nothing.
+// Mono skips AfterInvoke when an operation throws, so a context it left behind is replaced, not kept.
 using System;
 using System.IO;
 using System.ServiceModel;
@@ -21,6 +22,9 @@ namespace AspNetCompat
 
     public class HttpContextBehavior : IEndpointBehavior, ICallContextInitializer
     {
+        [ThreadStatic]
+        static HttpContext built;
+
         public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
         {
             foreach (DispatchOperation operation in endpointDispatcher.DispatchRuntime.Operations)
@@ -36,17 +40,17 @@ namespace AspNetCompat
         public object BeforeInvoke(InstanceContext instanceContext, IClientChannel channel, Message message)
         {
             Uri to = message.Headers.To;
-            if (HttpContext.Current != null || to == null)
+            if ((HttpContext.Current != null && HttpContext.Current != built) || to == null)
                 return false;
             HttpRequest request = new HttpRequest("", to.GetLeftPart(UriPartial.Path), to.Query.TrimStart('?'));
-            HttpContext.Current = new HttpContext(request, new HttpResponse(TextWriter.Null));
+            HttpContext.Current = built = new HttpContext(request, new HttpResponse(TextWriter.Null));
             return true;
         }
 
         public void AfterInvoke(object correlationState)
         {
             if ((bool)correlationState)
-                HttpContext.Current = null;
+                HttpContext.Current = built = null;
         }
     }
 }

@@ -2,7 +2,9 @@ using Renewaldropofflink;
 using System;
 using System.Collections;
 using System.Configuration;
+using System.Net;
 using System.ServiceModel;
+using System.ServiceModel.Web;
 using System.Web;
 using System.Web.Script.Serialization;
 
@@ -50,8 +52,8 @@ namespace GetNBPremium
                 int id1 = objDAL.execute_sprc_with_return("sp_TPA_InsertServiceLog", hashtable);
 
                 // On failure callApi puts the exception message into res and returns false. That
-                // text is then logged and returned like an engine reply.
-                apiRequest.callApi(url, req, ref res);
+                // text is then logged on both rows and returned to the caller as a fault.
+                bool called = apiRequest.callApi(url, req, ref res);
                 // Strips the "200_" status prefix that callApi adds. For example, "200_{...}"
                 // becomes "{...}". Any other status keeps its prefix, and every occurrence of
                 // "200_" is removed, including any inside the body.
@@ -66,12 +68,15 @@ namespace GetNBPremium
                 hashtable.Add("@Id", id1);
                 hashtable.Add("@ResMessage", res.ToString());
                 objDAL.execute_sprc("SP_UpdateLogs", hashtable);
+                if (!called)
+                    WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.BadGateway;
             }
             catch (Exception e)
             {
-                // If logging or serialization throws, res holds whatever was set last, which may
-                // be an empty string.
+                // A failure of serialization or logging reaches the caller as a fault, not as an
+                // empty or partial reply.
                 e.Message.ToString();
+                throw;
             }
             return res;
         }
@@ -101,7 +106,7 @@ namespace GetNBPremium
                 hashtable.Add("@RequestMessage", req);
                 int id1 = objDAL.execute_sprc_with_return("sp_TPA_InsertServiceLog", hashtable);
 
-                apiRequest.callApi(url, req, ref res);
+                bool called = apiRequest.callApi(url, req, ref res);
                 res = res.Replace("200_", "");
 
                 hashtable.Clear();
@@ -113,10 +118,13 @@ namespace GetNBPremium
                 hashtable.Add("@Id", id1);
                 hashtable.Add("@ResMessage", res.ToString());
                 objDAL.execute_sprc("SP_UpdateLogs", hashtable);
+                if (!called)
+                    WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.BadGateway;
             }
             catch (Exception e)
             {
                 e.Message.ToString();
+                throw;
             }
             return res;
         }

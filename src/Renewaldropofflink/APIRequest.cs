@@ -44,13 +44,14 @@ namespace Renewaldropofflink
 
                 // Non-2xx statuses throw WebException here, so in practice the success path only
                 // sees 2xx codes.
-                HttpWebResponse response = (HttpWebResponse)POSTREQUEST.GetResponse();
-                int statusCode = (int)response.StatusCode;
-                System.IO.StreamReader reader = new System.IO.StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8);
-                string responseData = reader.ReadToEnd();
-                response.Close();
-                responseXML = statusCode + "_" + responseData;
-                return true;
+                using (HttpWebResponse response = (HttpWebResponse)POSTREQUEST.GetResponse())
+                using (System.IO.StreamReader reader = new System.IO.StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8))
+                {
+                    int statusCode = (int)response.StatusCode;
+                    string responseData = reader.ReadToEnd();
+                    responseXML = statusCode + "_" + responseData;
+                    return true;
+                }
             }
             catch (Exception ex)
             {

@@ -1,6 +1,7 @@
 using MySqlConnector;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json;
@@ -22,16 +23,17 @@ namespace GetNBPremium.Tests
             .Elements("add").Single(add => (string)add.Attribute("name") == "ServiceLog").Attribute("connectionString").Value;
 
         /// <summary>
-        /// Posts body to the operation; the reply must be request as the engine stand-in echoes it, or
-        /// its error text, and both new rows must hold request and that reply.
+        /// Posts body to the operation; the reply must come with status and be request as the engine
+        /// stand-in echoes it, or its error text, and both new rows must hold request and that reply.
         /// </summary>
-        static void AssertCall(string operation, string body, string request, string reply)
+        static void AssertCall(string operation, string body, string request, string reply, HttpStatusCode status = HttpStatusCode.OK)
         {
             using MySqlConnection con = new MySqlConnection(connectionString);
             con.Open();
             object last = new MySqlCommand("SELECT COALESCE(MAX(Id), 0) FROM ServiceLog", con).ExecuteScalar();
 
             HttpResponseMessage response = client.PostAsync(Service + operation, new StringContent(body, Encoding.UTF8, "application/json")).Result;
+            Assert.Equal(status, response.StatusCode);
             Assert.Equal(reply, JsonSerializer.Deserialize<string>(response.Content.ReadAsStringAsync().Result));
 
             MySqlCommand select = new MySqlCommand("SELECT RequestUri, RequestMessage, ResMessage FROM ServiceLog WHERE Id > @last ORDER BY Id", con);
@@ -59,9 +61,9 @@ namespace GetNBPremium.Tests
         }
 
         [Fact]
-        public void An_engine_error_is_returned_and_logged_in_place_of_a_reply()
+        public void An_engine_error_is_logged_and_returned_as_a_bad_gateway()
         {
-            AssertCall("Getnbpremium", "null", "null", "The remote server returned an error: (400) Bad Request.");
+            AssertCall("Getnbpremium", "null", "null", "The remote server returned an error: (400) Bad Request.", HttpStatusCode.BadGateway);
         }
     }
 }
