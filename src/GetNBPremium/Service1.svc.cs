@@ -52,7 +52,7 @@ namespace GetNBPremium
                 int id1 = objDAL.execute_sprc_with_return("sp_TPA_InsertServiceLog", hashtable);
 
                 // On failure callApi puts the exception message into res and returns false. That
-                // text is then logged on both rows and returned to the caller as a fault.
+                // text is then logged on both rows and returned to the caller with status 502.
                 bool called = apiRequest.callApi(url, req, ref res);
                 // Strips the "200_" status prefix that callApi adds. For example, "200_{...}"
                 // becomes "{...}". Any other status keeps its prefix, and every occurrence of
