@@ -20,7 +20,6 @@ namespace GetNBPremium
         {
             string req = string.Empty;
             string res = string.Empty;
-            string resultValue = string.Empty;
             // Both operations post to this same endpoint, so document pulls and premium quotes
             // reach the same engine path.
             string url = ConfigurationManager.AppSettings["QuoteEngineUrl"];
@@ -28,7 +27,6 @@ namespace GetNBPremium
             APIRequest apiRequest = new APIRequest();
             Hashtable hashtable = new Hashtable();
             DAL objDAL = new DAL();
-            string reqval = string.Empty;
             try
             {
 
@@ -47,7 +45,7 @@ namespace GetNBPremium
 
                 hashtable.Clear();
                 // The second row records the outbound target URL, which gives one row per hop.
-                hashtable.Add("@RequestUri", url.ToString());
+                hashtable.Add("@RequestUri", url);
                 hashtable.Add("@RequestMessage", req);
                 int id1 = objDAL.execute_sprc_with_return("sp_TPA_InsertServiceLog", hashtable);
 
@@ -61,12 +59,12 @@ namespace GetNBPremium
 
                 hashtable.Clear();
                 hashtable.Add("@Id", id);
-                hashtable.Add("@ResMessage", res.ToString());
+                hashtable.Add("@ResMessage", res);
                 objDAL.execute_sprc("SP_UpdateLogs", hashtable);
 
                 hashtable.Clear();
                 hashtable.Add("@Id", id1);
-                hashtable.Add("@ResMessage", res.ToString());
+                hashtable.Add("@ResMessage", res);
                 objDAL.execute_sprc("SP_UpdateLogs", hashtable);
                 if (!called)
                     WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.BadGateway;
@@ -84,13 +82,11 @@ namespace GetNBPremium
         {
             string req = string.Empty;
             string res = string.Empty;
-            string resultValue = string.Empty;
             string url = ConfigurationManager.AppSettings["QuoteEngineUrl"];
 
             APIRequest apiRequest = new APIRequest();
             Hashtable hashtable = new Hashtable();
             DAL objDAL = new DAL();
-            string reqval = string.Empty;
             try
             {
 
@@ -102,7 +98,7 @@ namespace GetNBPremium
                 int id = objDAL.execute_sprc_with_return("sp_TPA_InsertServiceLog", hashtable);
 
                 hashtable.Clear();
-                hashtable.Add("@RequestUri", url.ToString());
+                hashtable.Add("@RequestUri", url);
                 hashtable.Add("@RequestMessage", req);
                 int id1 = objDAL.execute_sprc_with_return("sp_TPA_InsertServiceLog", hashtable);
 
@@ -111,12 +107,12 @@ namespace GetNBPremium
 
                 hashtable.Clear();
                 hashtable.Add("@Id", id);
-                hashtable.Add("@ResMessage", res.ToString());
+                hashtable.Add("@ResMessage", res);
                 objDAL.execute_sprc("SP_UpdateLogs", hashtable);
 
                 hashtable.Clear();
                 hashtable.Add("@Id", id1);
-                hashtable.Add("@ResMessage", res.ToString());
+                hashtable.Add("@ResMessage", res);
                 objDAL.execute_sprc("SP_UpdateLogs", hashtable);
                 if (!called)
                     WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.BadGateway;
